@@ -1,0 +1,7 @@
+namespace QuasaDex.Misc.Core.Backup
+{
+    public interface INMBackupService
+    {
+        void SetSkipBackupAttribute(string path, bool skipBackup);
+    }
+}
