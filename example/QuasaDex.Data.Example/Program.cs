@@ -3,6 +3,7 @@ using System.IO;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Plugins;
 using MvvmCross.Plugins.File;
+using QuasaDex.Data.Core.Caching;
 
 namespace QuasaDex.Data.Example
 {
@@ -14,6 +15,12 @@ namespace QuasaDex.Data.Example
             Mvx.RegisterSingleton<IMvxPluginManager>(new MvxPluginManager(".Desktop"));
             PluginLoader.Instance.EnsureLoaded();
             Console.WriteLine("QuasaDex.Data loaded");
+
+            var cache = Mvx.Resolve<INMFileCacheService>();
+            foreach (var file in args)
+            {
+                Console.WriteLine(file + " -> " + cache.PutObject(Path.GetFileName(file), file));
+            }
         }
     }
 }

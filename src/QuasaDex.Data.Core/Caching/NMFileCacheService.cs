@@ -82,7 +82,7 @@ namespace QuasaDex.Data.Core.Caching
       
         private Uri GetFileUrlForKey(string key)
         {
-            string hash = (CacheDirectory + "/" + key.GetHashCode());
+            string hash = (CacheDirectory + "/" + key.Aggregate(0, (sum, c) => sum * 31 + c));
 
             if (key.IndexOf(".") != -1)
             {
