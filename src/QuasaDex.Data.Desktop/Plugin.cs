@@ -4,8 +4,10 @@ using MvvmCross.Plugins.File;
 using QuasaDex.Data.Core.Caching;
 using QuasaDex.Data.Core.DataContainer;
 using QuasaDex.Data.Core.FileSystem;
+using QuasaDex.Data.Core.UserPreferences;
 using QuasaDex.Data.Desktop.Backup;
 using QuasaDex.Data.Desktop.FileSystem;
+using QuasaDex.Data.Desktop.UserPreferences;
 using QuasaDex.Misc.Core.Backup;
 
 namespace QuasaDex.Data.Desktop
@@ -22,6 +24,7 @@ namespace QuasaDex.Data.Desktop
             Mvx.RegisterSingleton<INMFileSystemService>(fileSystemService);
             Mvx.RegisterSingleton<INMBackupService>(backupService);
             Mvx.RegisterSingleton<INMFileCacheService>(new NMFileCacheService(fileStore, fileSystemService, backupService));
+            Mvx.RegisterSingleton<INMUserPreferencesService>(new NMUserPreferencesService(fileStore));
         }
     }
 }
