@@ -12,7 +12,7 @@ namespace QuasaDex.Data.Tests
             PluginHost.Load();
             var container = Mvx.Resolve<INMDataContainerService>();
             var id = container.SaveData((object)"first");
-            container.SaveData("key", 42);
+            container.SaveData("key", 0);
             string text;
             int number;
 
@@ -20,7 +20,7 @@ namespace QuasaDex.Data.Tests
             Assert.Equal("first", text);
             Assert.False(container.TryGetData(id, true, out text));
             Assert.True(container.TryGetData("key", true, out number));
-            Assert.Equal(42, number);
+            Assert.Equal(0, number);
             Assert.False(container.TryGetData("key", false, out number));
 
             container.SaveData("key", "text");

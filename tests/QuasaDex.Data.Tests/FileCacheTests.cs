@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using MvvmCross.Platform;
+using MvvmCross.Plugins.File;
 using QuasaDex.Data.Core.Caching;
 using Xunit;
 
@@ -58,11 +59,13 @@ namespace QuasaDex.Data.Tests
         }
 
         [Fact]
-        public async Task ClearEmptiesTheCache()
+        public async Task ClearEmptiesTheCacheEvenAfterAFailedTrim()
         {
             Put("a.txt", 10, 0);
+            var cache = new NMFileCacheService(Mvx.Resolve<IMvxFileStore>(), null, null);
 
-            await _cache.ClearAsync();
+            await Assert.ThrowsAsync<NullReferenceException>(cache.TrimAsync);
+            await cache.ClearAsync();
 
             Assert.False(Directory.Exists(Path.Combine(_folder, "cache")));
         }

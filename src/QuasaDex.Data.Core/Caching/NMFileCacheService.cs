@@ -122,47 +122,52 @@ namespace QuasaDex.Data.Core.Caching
 
                 _currentFilesystemTask = Task.Run(() =>
                 {
-                    var orderedFiles = new Dictionary<string, string>();
-                    long totalFilesize = 0;
-
-                    if(_fileStore.FolderExists(CacheDirectory))
+                    try
                     {
-                        var files = _fileStore.GetFilesIn(CacheDirectory);
+                        var orderedFiles = new Dictionary<string, string>();
+                        long totalFilesize = 0;
 
-                        foreach (var file in files)
+                        if(_fileStore.FolderExists(CacheDirectory))
                         {
-                            var lastWriteTimeUtc = _fileHelperService.GetLastWriteTime(file);
-                            orderedFiles.Add(UnixTimestampFromDateTime(lastWriteTimeUtc).ToString() + System.IO.Path.GetFileName(file), file);
-                            totalFilesize += _fileHelperService.GetFileSizeInBytes(file);
-                        }
+                            var files = _fileStore.GetFilesIn(CacheDirectory);
 
-                        if (totalFilesize > this.MaxCacheSizeInBytes)
-                        {
-                            var keysWithOldestFirst = new List<string>(orderedFiles.Keys);
-                            keysWithOldestFirst = keysWithOldestFirst.OrderByDescending(key => key).ToList();
-
-                            long bytesDeleted = 0;
-
-                            foreach (var key in keysWithOldestFirst)
+                            foreach (var file in files)
                             {
-                                string filePath;
-                                if (orderedFiles.TryGetValue(key, out filePath))
-                                {
-                                    long fileSizeInBytes = _fileHelperService.GetFileSizeInBytes(filePath);
-                                    bytesDeleted += fileSizeInBytes;
+                                var lastWriteTimeUtc = _fileHelperService.GetLastWriteTime(file);
+                                orderedFiles.Add(UnixTimestampFromDateTime(lastWriteTimeUtc).ToString() + System.IO.Path.GetFileName(file), file);
+                                totalFilesize += _fileHelperService.GetFileSizeInBytes(file);
+                            }
 
-                                    if (bytesDeleted > (this.MaxCacheSizeInBytes / 2f))
+                            if (totalFilesize > this.MaxCacheSizeInBytes)
+                            {
+                                var keysWithOldestFirst = new List<string>(orderedFiles.Keys);
+                                keysWithOldestFirst = keysWithOldestFirst.OrderByDescending(key => key).ToList();
+
+                                long bytesDeleted = 0;
+
+                                foreach (var key in keysWithOldestFirst)
+                                {
+                                    string filePath;
+                                    if (orderedFiles.TryGetValue(key, out filePath))
                                     {
-                                        _fileStore.DeleteFile(filePath);
+                                        long fileSizeInBytes = _fileHelperService.GetFileSizeInBytes(filePath);
+                                        bytesDeleted += fileSizeInBytes;
+
+                                        if (bytesDeleted > (this.MaxCacheSizeInBytes / 2f))
+                                        {
+                                            _fileStore.DeleteFile(filePath);
+                                        }
                                     }
                                 }
                             }
                         }
                     }
-
-                    lock (_currentFilesystemTaskLock)
+                    finally
                     {
-                        _currentFilesystemTask = null;
+                        lock (_currentFilesystemTaskLock)
+                        {
+                            _currentFilesystemTask = null;
+                        }
                     }
                 });
 
@@ -192,14 +197,19 @@ namespace QuasaDex.Data.Core.Caching
 
                 _currentFilesystemTask = Task.Run(() =>
                 {
-                    if (_fileStore.FolderExists(CacheDirectory))
+                    try
                     {
-                        _fileStore.DeleteFolder(CacheDirectory, recursive: true);
+                        if (_fileStore.FolderExists(CacheDirectory))
+                        {
+                            _fileStore.DeleteFolder(CacheDirectory, recursive: true);
+                        }
                     }
-
-                    lock (_currentFilesystemTaskLock)
+                    finally
                     {
-                        _currentFilesystemTask = null;
+                        lock (_currentFilesystemTaskLock)
+                        {
+                            _currentFilesystemTask = null;
+                        }
                     }
                 });
 

@@ -32,7 +32,7 @@ namespace QuasaDex.Data.Core.DataContainer
             object value;
             bool found;
 
-            if (_dataContainer.TryGetValue(key, out value) && value is TValue && !value.Equals(default(TValue)))
+            if (_dataContainer.TryGetValue(key, out value) && value is TValue)
             {
                 data = (TValue)value;
                 found = true;
