@@ -40,10 +40,9 @@ namespace QuasaDex.Data.Core.Caching
 
         public string PutObject(string key, string originalFilePath)
         {
-            var originalFile = originalFilePath;
             var file = UrlToDocumentsRelativePath(GetFileUrlForKey(key));
 
-            if (_fileStore.TryMove(originalFile, file, true))
+            if (_fileStore.TryMove(originalFilePath, file, true))
             {
                 return file;
             }
@@ -177,9 +176,7 @@ namespace QuasaDex.Data.Core.Caching
 
         private long UnixTimestampFromDateTime(System.DateTime date)
         {
-            long unixTimestamp = 0;
-
-            unixTimestamp = date.Ticks - new DateTime(1970, 1, 1).Ticks;
+            long unixTimestamp = date.Ticks - new DateTime(1970, 1, 1).Ticks;
             unixTimestamp /= TimeSpan.TicksPerSecond;
 
             return unixTimestamp;
