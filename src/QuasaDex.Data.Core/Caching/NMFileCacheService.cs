@@ -139,12 +139,12 @@ namespace QuasaDex.Data.Core.Caching
 
                             if (totalFilesize > this.MaxCacheSizeInBytes)
                             {
-                                var keysWithOldestFirst = new List<string>(orderedFiles.Keys);
-                                keysWithOldestFirst = keysWithOldestFirst.OrderByDescending(key => key).ToList();
+                                var keysWithNewestFirst = new List<string>(orderedFiles.Keys);
+                                keysWithNewestFirst = keysWithNewestFirst.OrderByDescending(key => key).ToList();
 
                                 long bytesDeleted = 0;
 
-                                foreach (var key in keysWithOldestFirst)
+                                foreach (var key in keysWithNewestFirst)
                                 {
                                     string filePath;
                                     if (orderedFiles.TryGetValue(key, out filePath))
