@@ -11,7 +11,7 @@ namespace QuasaDex.Data.Tests
         {
             PluginHost.Load();
             var container = Mvx.Resolve<INMDataContainerService>();
-            var id = container.SaveData((object)"first");
+            var id = container.SaveData("first");
             container.SaveData("key", 0);
             string text;
             int number;
